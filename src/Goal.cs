@@ -210,9 +210,9 @@ public class Goal : MonoBehaviour {
 	}
 
 	public void  Exit_Dialog(){
-		Time.timeScale = 0;
 		Hide_Dialog ();
 		exitDialog.SetActive (true);
+		Time.timeScale = 0;
 	}
 
 	public void Exit_Game(){
