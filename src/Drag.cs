@@ -193,7 +193,7 @@ public class Drag : MonoBehaviour {
 
 			if (GetAxis_value_small)
 			{
-				if (GetAxis_value < 0.001f) {
+				if (GetAxis_value < -0.001f) {
 					if (GetAxis_value < -0.3f) {
 						GetAxis_value = -0.3f;
 					}

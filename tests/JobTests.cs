@@ -183,6 +183,16 @@ public class JobTests {
 		Assert.NotEqual (turned, Turned ("player 2_1 figures"));
 	}
 
+	[Theory]
+	[InlineData ("430")]
+	[InlineData ("399")]
+	public void The_spin_after_a_drag_coasts_to_a_stop (string x) {
+		Run ("press \"player 2_1\" 400 300", "drag " + x + " 300", "release", "wait 6");
+		var turned = Turned ("player 2_1 figures");
+		Run ("wait 1");
+		Assert.Equal (turned, Turned ("player 2_1 figures"));
+	}
+
 	[Fact]
 	public void A_dragged_rod_stops_at_the_limit_for_its_figures () {
 		Run ("press \"player 2_1\" 400 300", "drag 400 600", "release", "press \"player 2_2\" 400 300", "drag 400 0", "release", "press \"player 2_3\" 400 300", "drag 400 600");
