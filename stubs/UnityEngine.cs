@@ -115,10 +115,11 @@ namespace UnityEngine {
 		public Vector3 position;
 		public Quaternion rotation;
 
+		// src/ only turns about x.
 		public Vector3 forward {
 			get {
-				double x = rotation.eulerAngles.x * Math.PI / 180, y = rotation.eulerAngles.y * Math.PI / 180;
-				return new Vector3 ((float)(Math.Sin (y) * Math.Cos (x)), (float)-Math.Sin (x), (float)(Math.Cos (y) * Math.Cos (x)));
+				double x = rotation.eulerAngles.x * Math.PI / 180;
+				return new Vector3 (0, (float)-Math.Sin (x), (float)Math.Cos (x));
 			}
 		}
 
