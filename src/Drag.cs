@@ -61,7 +61,9 @@ public class Drag : MonoBehaviour {
 		if (tag != "Harif") {
 			anjle_enable = true;
 
-			drag_sound.Play ();
+			if (!drag_sound.isPlaying) {
+				drag_sound.Play ();
+			}
 
 			// Keeps the screen x and depth from the press. Only the pointer's screen y moves the
 			// rod.
@@ -110,7 +112,9 @@ public class Drag : MonoBehaviour {
 
 			if (rotate_enabled == true)
 			{
-				drag_sound.Play ();
+				if (!drag_sound.isPlaying) {
+					drag_sound.Play ();
+				}
 
 				rotat_resume = true;
 			}

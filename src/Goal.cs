@@ -192,6 +192,8 @@ public class Goal : MonoBehaviour {
 				// The winner path does not respawn the ball; play resumes only through Start_Game.
 				Ads.Show_Ads ();
 
+				Destroy (other.gameObject);
+
 			}
 			else
 			{

@@ -26,7 +26,9 @@ public class rotate : MonoBehaviour {
 	{
 		if(_isRotating)
 		{
-			rotate_sound.Play ();
+			if (!rotate_sound.isPlaying) {
+				rotate_sound.Play ();
+			}
 			// offset
 			_mouseOffset = (Input.mousePosition - _mouseReference);
 

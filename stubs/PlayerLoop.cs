@@ -16,6 +16,7 @@ namespace UnityEngine {
 		static List<Coroutine> coroutines = new List<Coroutine> ();
 		static Action buildScene;
 		static float fixedTime;
+		internal static float time;
 
 		// A run starts from a fresh engine, then loads the scene.
 		public static void Begin (Action build) {
@@ -63,6 +64,7 @@ namespace UnityEngine {
 			}
 			objects.RemoveAll (destroyed.Contains);
 			destroyed.Clear ();
+			time += frameTime;
 			Input.lastMousePosition = Input.mousePosition;
 			Input.keyDown = KeyCode.None;
 			if (loadPending) {

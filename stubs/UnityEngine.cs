@@ -194,11 +194,16 @@ namespace UnityEngine {
 		}
 	}
 
+	// No clip is loaded: each sound lasts a second of frames, paused or not.
 	public class AudioSource : Component {
 		public int plays;
+		float end;
+
+		public bool isPlaying { get { return PlayerLoop.time < end; } }
 
 		public void Play () {
 			plays++;
+			end = PlayerLoop.time + 1;
 		}
 	}
 

@@ -116,7 +116,7 @@ public class JobTests {
 		Assert.True (Named ("Canvas Winner").activeSelf);
 		Assert.Equal ("A n d r o i d  W i n !", Get<Text> ("Winner Text").text);
 		Assert.Equal (2, printed.Split ("Interstitial shown").Length - 1);
-		Assert.Equal (1, Balls ());
+		Assert.Equal (0, Balls ());
 	}
 
 	[Fact]
