@@ -8,8 +8,8 @@ public class Ball_Zone : MonoBehaviour {
 
 	private bool isenable = false;
 
-	private float currStrength = 3f;
-	private float maxStrength = 4f;
+	private float rod_x = 3f;
+	private float target_x = 4f;
 
 	private float recoveryRate = 2f;
 	private float increasevalue = 1f;
@@ -31,9 +31,9 @@ public class Ball_Zone : MonoBehaviour {
 		{
 			other.tag = "Untagged";
 			// The target is the ball's x at entry. It is not updated while the ball stays inside.
-			currStrength = transform.position.x;
+			rod_x = transform.position.x;
 
-			maxStrength = other.transform.position.x;
+			target_x = other.transform.position.x;
 
 			increasevalue = 1;
 			gameObject.GetComponent<Drag> ().increasevalue = 1f;
@@ -63,13 +63,13 @@ public class Ball_Zone : MonoBehaviour {
 
 			// Moves 0.2 per physics step toward the target. For example, from x 0 toward 3 it
 			// arrives after 15 steps and then flips by 0.2 around 3.
-			if (transform.position.x < maxStrength) {
+			if (transform.position.x < target_x) {
 
-				currStrength = currStrength + 0.2f;
+				rod_x = rod_x + 0.2f;
 
 			} else {
 
-				currStrength = currStrength - 0.2f;
+				rod_x = rod_x - 0.2f;
 			}
 
 
@@ -77,33 +77,33 @@ public class Ball_Zone : MonoBehaviour {
 			// the same bounds Drag uses for mouse drags.
 			if (Total_Player == 1)
 			{
-				if (currStrength > 13) {
-						currStrength = 13;
-				} else if (currStrength < -13) {
-					currStrength = -13;
+				if (rod_x > 13) {
+						rod_x = 13;
+				} else if (rod_x < -13) {
+					rod_x = -13;
 				}
 			}
 
 			if (Total_Player == 2)
 			{
-				if (currStrength > 7) {
-						currStrength = 7;
-				} else if (currStrength < -7) {
-					currStrength = -7;
+				if (rod_x > 7) {
+						rod_x = 7;
+				} else if (rod_x < -7) {
+					rod_x = -7;
 				}
 			}
 
 			if (Total_Player == 3)
 			{
-				if (currStrength > 5) {
-						currStrength = 5;
-				} else if (currStrength < -5) {
-					currStrength = -5;
+				if (rod_x > 5) {
+						rod_x = 5;
+				} else if (rod_x < -5) {
+					rod_x = -5;
 				}
 			}
 		
 
-			transform.position = new Vector3(currStrength, transform.position.y, transform.position.z);
+			transform.position = new Vector3(rod_x, transform.position.y, transform.position.z);
 		
 		}
 
