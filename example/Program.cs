@@ -240,7 +240,7 @@ public class Program {
 		goal.Music_Off_Texture = new Texture { name = "Music_Off_Texture" };
 		goal.Music_On_Texture = new Texture { name = "Music_On_Texture" };
 		goal.Music_Object = Make ("Music Button").AddComponent<CanvasRenderer> ();
-		var red = (GameObject)UnityEngine.Object.Instantiate (blue, new Vector3 (0, 34, 45), new Quaternion ());
+		var red = UnityEngine.Object.Instantiate (blue, new Vector3 (0, 34, 45), new Quaternion ());
 		red.name = "Red Goal";
 		red.tag = "red";
 

@@ -86,11 +86,11 @@ public class Goal : MonoBehaviour {
 
 	public void create_Ball(){
 		soot.Play ();
-		var bullet = (GameObject)Instantiate(
+		var ball = Instantiate(
 			bulletPrefab,
 			Start_Position.transform.position,
 			Start_Position.transform.rotation);
-		bullet.SetActive (true);
+		ball.SetActive (true);
 
 		// Harif rods are recentred at x 0 for each new ball. Drag-controlled rods keep their
 		// place.

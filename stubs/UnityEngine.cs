@@ -11,13 +11,13 @@ namespace UnityEngine {
 		public string name;
 
 		// Clones a GameObject and each of its components, field values and all, into the scene.
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			var source = (GameObject)original;
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
+			var source = original as GameObject;
 			var clone = new GameObject (source.name) { tag = source.tag, active = source.active };
 			clone.components = source.components.Select (c => c.Clone (clone)).ToList ();
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
-			return clone;
+			return clone as T;
 		}
 
 		// Takes the object out of the scene at the end of the frame.
