@@ -93,8 +93,7 @@ public class Menu : MonoBehaviour {
 		txt_you_inMenu.color = btnColor;
 
 		// Moves the selection marker onto the pressed colour button.
-		Vector3 pos = new Vector3 (btn_Color.GetComponent<RectTransform>().anchoredPosition3D.x, btn_Color.GetComponent<RectTransform>().anchoredPosition3D.y, btn_Color.GetComponent<RectTransform>().anchoredPosition3D.z);
-		img_color_1.GetComponent<RectTransform>().anchoredPosition3D = pos;
+		img_color_1.GetComponent<RectTransform>().anchoredPosition3D = btn_Color.GetComponent<RectTransform>().anchoredPosition3D;
 	}
 
 	public void SetColor_2 (Button btn_Color)
@@ -106,8 +105,7 @@ public class Menu : MonoBehaviour {
 		txt_android.color = btnColor;
 		txt_android_inMenu.color = btnColor;
 
-		Vector3 pos = new Vector3 (btn_Color.GetComponent<RectTransform>().anchoredPosition3D.x, btn_Color.GetComponent<RectTransform>().anchoredPosition3D.y, btn_Color.GetComponent<RectTransform>().anchoredPosition3D.z);
-		img_color_2.GetComponent<RectTransform>().anchoredPosition3D = pos;
+		img_color_2.GetComponent<RectTransform>().anchoredPosition3D = btn_Color.GetComponent<RectTransform>().anchoredPosition3D;
 	}
 
 	public void Set_Total_Goals (int value) {
