@@ -9,11 +9,11 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 // Each test is one run of the start in example/: its scene, its frame loop and its typed commands.
-public class JobTests {
+public class GameTests {
 
 	StringWriter output = new StringWriter ();
 
-	public JobTests () {
+	public GameTests () {
 		Console.SetOut (output);
 		Program.Start ();
 	}
